@@ -1,0 +1,6 @@
+namespace GarlaRio;
+
+public partial class Resource : _Microsoft.Android.Resource.Designer.ResourceConstant
+{
+
+}
