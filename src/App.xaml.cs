@@ -1,6 +1,4 @@
 using DPI.DPIFac.Mobile.Common;
-using DPI.DPIFac.Mobile.Common.Theme;
-using DPI.DPIFac.Mobile.Common.Xamlib;
 using DPI.DPIFac.Mobile.Common.Xamlib.Theme;
 using GarlaRio.Theme;
 

@@ -1,7 +1,6 @@
 using CommunityToolkit.Maui;
 using CommunityToolkit.Mvvm.DependencyInjection;
 using DPI.DPIFac.Mobile.Common;
-using DPI.DPIFac.Mobile.Common.Theme;
 using GarlaRio.Extensions;
 using GarlaRio.Theme;
 using Plugin.Maui.Audio;

@@ -3,9 +3,9 @@ namespace GarlaRio;
 public static class ViewNames
 {
 	public const string Start = nameof(Views.StartPage);
-	public const string Error = nameof(Views.ErrorPage);
+	public const string Error = nameof(DPI.DPIFac.Mobile.Common.Views.ErrorPage);
 	public const string Login = nameof(Views.LoginPage);
-	public const string AppSettings = nameof(Views.AppSettingsPage);
+	public const string AppSettings = nameof(DPI.DPIFac.Mobile.Common.Views.AppSettingsPage);
 	public const string Home = nameof(Views.HomePage);
 	/// <summary>
 	/// AppRoot points at the transit article list, not the home page.

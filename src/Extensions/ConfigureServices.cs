@@ -1,11 +1,11 @@
 using GarlaRio.Models;
 using GarlaRio.ViewModels;
 using GarlaRio.Views;
-using SOLRELIO.SOLRELIOFac.Mobile.Common;
-using SOLRELIO.SOLRELIOFac.Mobile.Common.Vmmv;
-using SOLRELIO.SOLRELIOFac.Mobile.Common.Vmmv.Navigation;
+using DPI.DPIFac.Mobile.Common;
+using DPI.DPIFac.Mobile.Common.Vmmv;
+using DPI.DPIFac.Mobile.Common.Vmmv.Navigation;
 using Microsoft.Extensions.DependencyInjection;
-using SOLRELIO.SOLRELIOFac.Mobile.Common.Models;
+using DPI.DPIFac.Mobile.Common.Models;
 
 namespace GarlaRio.Extensions;
 

@@ -1,4 +1,4 @@
-using SOLRELIO.SOLRELIOFac.Mobile.Common.AppHelpers;
+using DPI.DPIFac.Mobile.Common.AppHelpers;
 
 namespace GarlaRio.Models;
 

@@ -1,4 +1,4 @@
-using SOLRELIO.SOLRELIOFac.Mobile.Common.Models;
+using DPI.DPIFac.Mobile.Common.Models;
 
 namespace GarlaRio.Models;
 

@@ -1,5 +1,5 @@
-using SOLRELIO.SOLRELIOFac.Mobile.Common.AppHelpers;
-using SOLRELIO.SOLRELIOFac.Mobile.Common.Models;
+using DPI.DPIFac.Mobile.Common.AppHelpers;
+using DPI.DPIFac.Mobile.Common.Models;
 
 namespace GarlaRio.Models;
 

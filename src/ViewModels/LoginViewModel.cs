@@ -1,13 +1,13 @@
-using SOLRELIO.SOLRELIOFac.Mobile.Common;
-using SOLRELIO.SOLRELIOFac.Mobile.Common.Services.Dialogs;
-using SOLRELIO.SOLRELIOFac.Mobile.Common.Vmmv.Navigation;
+using DPI.DPIFac.Mobile.Common;
+using DPI.DPIFac.Mobile.Common.Services.Dialogs;
+using DPI.DPIFac.Mobile.Common.Vmmv.Navigation;
 using Microsoft.Extensions.Logging;
 
 namespace GarlaRio.ViewModels;
 
-public class LoginViewModel : SOLRELIO.SOLRELIOFac.Mobile.Common.ViewModels.LoginViewModelBase
+public class LoginViewModel : DPI.DPIFac.Mobile.Common.ViewModels.LoginViewModelBase
 {	
-	public LoginViewModel(INavigationService navigationService, IPageDialogService pageDialogService, AppSettings appSettings, ISignInService signInService, ILogger<SOLRELIO.SOLRELIOFac.Mobile.Common.ViewModels.LoginViewModelBase> loggerLoginBase, ILogger<SOLRELIO.SOLRELIOFac.Mobile.Common.ViewModels.ViewModelBase> loggerViewModelBase)
+	public LoginViewModel(INavigationService navigationService, IPageDialogService pageDialogService, AppSettings appSettings, ISignInService signInService, ILogger<DPI.DPIFac.Mobile.Common.ViewModels.LoginViewModelBase> loggerLoginBase, ILogger<DPI.DPIFac.Mobile.Common.ViewModels.ViewModelBase> loggerViewModelBase)
 		: base(navigationService, pageDialogService, appSettings, signInService, loggerLoginBase, loggerViewModelBase)
 	{
 	}

@@ -1,8 +1,8 @@
-using SOLRELIO.SOLRELIOFac.Mobile.Common;
-using SOLRELIO.SOLRELIOFac.Mobile.Common.Services.Dialogs;
-using SOLRELIO.SOLRELIOFac.Mobile.Common.Vmmv;
-using SOLRELIO.SOLRELIOFac.Mobile.Common.Vmmv.Navigation;
-using SOLRELIO.SOLRELIOFac.Mobile.Common.ViewModels;
+using DPI.DPIFac.Mobile.Common;
+using DPI.DPIFac.Mobile.Common.Services.Dialogs;
+using DPI.DPIFac.Mobile.Common.Vmmv;
+using DPI.DPIFac.Mobile.Common.Vmmv.Navigation;
+using DPI.DPIFac.Mobile.Common.ViewModels;
 using Microsoft.Extensions.Logging;
 
 namespace GarlaRio.ViewModels;

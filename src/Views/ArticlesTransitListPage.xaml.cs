@@ -1,5 +1,5 @@
 namespace GarlaRio.Views;
-using DPI.GalreVik.Mobile.Common.Vmmv.Attributes;
+using DPI.DPIFac.Mobile.Common.Vmmv.Attributes;
 using GarlaRio.Models;
 using GarlaRio.Properties;
 using GarlaRio.ViewModels;

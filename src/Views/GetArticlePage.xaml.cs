@@ -1,5 +1,5 @@
 using GarlaRio.ViewModels;
-using SOLRELIO.GalreVik.Mobile.Common.Vmmv.Attributes;
+using DPI.DPIFac.Mobile.Common.Vmmv.Attributes;
 
 namespace GarlaRio.Views;
 

@@ -1,0 +1,44 @@
+using CommunityToolkit.Mvvm.ComponentModel;
+using CommunityToolkit.Mvvm.Input;
+using DPI.DPIFac.Mobile.Common.Services.Dialogs;
+using DPI.DPIFac.Mobile.Common.ViewModels;
+using DPI.DPIFac.Mobile.Common.Vmmv;
+using DPI.DPIFac.Mobile.Common.Vmmv.Navigation;
+using GarlaRio.Models;
+using Microsoft.Extensions.Logging;
+
+namespace GarlaRio.ViewModels;
+
+public partial class ArticlesTransitListViewModel : ViewModelBase, IPageLifecycleAware
+{
+	private readonly LocalStore _localStore;
+	private readonly Proxy _proxy;
+
+	public ArticlesTransitListViewModel(INavigationService navigationService, IPageDialogService pageDialogService,
+		LocalStore localStore, Proxy proxy, ILogger<ViewModelBase> loggerViewModelBase)
+		: base(navigationService, pageDialogService, loggerViewModelBase)
+	{
+		_localStore = localStore;
+		_proxy = proxy;
+		Title = Properties.Resources.TransitArticles;
+	}
+
+	[ObservableProperty] public partial IList<StorageItem>? StorageList { get; set; }
+	[ObservableProperty] public partial StorageItem? SelectedStorageItem { get; set; }
+
+	public Task Appearing() => Refresh();
+
+	[RelayCommand]
+	private Task Refresh() => RunAsync(async () => StorageList = await _proxy.GetArticleTransListAsync());
+
+	/// <summary>Hands the list and the article picked to the article page.</summary>
+	[RelayCommand]
+	private async Task SelectStorageItem()
+	{
+		if (SelectedStorageItem == null) return;
+		_localStore.ArtCasiers = StorageList;
+		_localStore.ArtCasier = SelectedStorageItem;
+		SelectedStorageItem = null;
+		await NavigationService.Navigate2AbsAsync(ViewNames.GetArticle);
+	}
+}

@@ -1,0 +1,11 @@
+using DPI.DPIFac.Mobile.Common.Vmmv.Attributes;
+using GarlaRio.ViewModels;
+
+namespace GarlaRio.Views;
+
+[ViewModel(typeof(GetCasierViewModel))]
+public partial class GetCasierPage : ContentPage {
+	public GetCasierPage() {
+		InitializeComponent();
+	}
+}
