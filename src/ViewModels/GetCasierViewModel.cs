@@ -10,29 +10,17 @@ using Microsoft.Extensions.Logging;
 
 namespace GarlaRio.ViewModels;
 
-/// <summary>The bin that the article of LocalStore goes into; also serves the page that browses the bins holding it.</summary>
-public partial class GetCasierViewModel : ViewModelBase, IPageLifecycleAware
+/// <summary>The bin that the article of LocalStore goes into; also serves the page that browses bins.</summary>
+public partial class GetCasierViewModel(INavigationService navigationService, IPageDialogService pageDialogService,
+	LocalStore localStore, Proxy proxy, AppSettings appSettings, ILogger<ViewModelBase> loggerViewModelBase)
+	: ViewModelBase(navigationService, pageDialogService, loggerViewModelBase, Properties.Resources.GetCasierTitle), IPageLifecycleAware
 {
-	private readonly LocalStore _localStore;
-	private readonly Proxy _proxy;
-	private readonly AppSettings _appSettings;
-
-	public GetCasierViewModel(INavigationService navigationService, IPageDialogService pageDialogService,
-		LocalStore localStore, Proxy proxy, AppSettings appSettings, ILogger<ViewModelBase> loggerViewModelBase)
-		: base(navigationService, pageDialogService, loggerViewModelBase)
-	{
-		_localStore = localStore;
-		_proxy = proxy;
-		_appSettings = appSettings;
-		Title = Properties.Resources.GetCasierTitle;
-	}
-
 	[ObservableProperty] public partial string? Search { get; set; }
 	[ObservableProperty] public partial IList<CasierQuStock>? Casiers { get; set; }
 	[ObservableProperty] public partial CasierQuStock? SelectedCasier { get; set; }
 
-	public StorageItem? Article => _localStore.ArtCasier;
-	public CasierQuStock? Casier => _localStore.Casier;
+	public StorageItem? Article => localStore.ArtCasier;
+	public CasierQuStock? Casier => localStore.Casier;
 
 	public Task Appearing()
 	{
@@ -43,7 +31,7 @@ public partial class GetCasierViewModel : ViewModelBase, IPageLifecycleAware
 	[RelayCommand]
 	private Task BrowseCasier() => RunAsync(async () =>
 	{
-		Casiers = await _proxy.GetCasiersContainingAsync(Article!.RefArticle);
+		Casiers = await proxy.GetCasiersContainingAsync(Article!.RefArticle);
 		await NavigationService.Navigate2AbsAsync(ViewNames.BrowseCasier);
 	});
 
@@ -51,12 +39,12 @@ public partial class GetCasierViewModel : ViewModelBase, IPageLifecycleAware
 	private async Task SelectCasier()
 	{
 		if (SelectedCasier == null) return;
-		_localStore.Casier = SelectedCasier;
+		localStore.Casier = SelectedCasier;
 		SelectedCasier = null;
 		await NavigationService.GoBackAsync();
 	}
 
-	/// <summary>The scanned or typed bin, "stock/casier" or a bin of the article's default stock.</summary>
+	/// <summary>A scanned or typed bin: "stock/casier", or a bin of the article's default stock.</summary>
 	[RelayCommand]
 	private Task ConfirmCasier()
 	{
@@ -72,16 +60,16 @@ public partial class GetCasierViewModel : ViewModelBase, IPageLifecycleAware
 	[RelayCommand]
 	private Task Confirm() => PutOn(Casier!);
 
-	/// <summary>Sends the move; the article leaves the list and the next one is proposed on the article page.</summary>
+	/// <summary>On success the article leaves the list and the next one is shown.</summary>
 	private Task PutOn(CasierQuStock casier) => RunAsync(async () =>
 	{
 		var article = Article!;
-		await _proxy.PutArticleOnCasierAsync(_appSettings.UserName!, article, casier, article.QuCas);
-		var list = _localStore.ArtCasiers!;
+		await proxy.PutArticleOnCasierAsync(appSettings.UserName!, article, casier, article.QuCas);
+		var list = localStore.ArtCasiers!;
 		var index = list.IndexOf(article);
 		list.Remove(article);
-		_localStore.ArtCasier = list.Count > 0 ? list[Math.Clamp(index, 0, list.Count - 1)] : null;
-		_localStore.Casier = null;
+		localStore.ArtCasier = list.ElementAtOrDefault(Math.Min(index, list.Count - 1));
+		localStore.Casier = null;
 		Search = null;
 		await NavigationService.GoBackAsync();
 	});

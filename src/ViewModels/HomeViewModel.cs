@@ -6,14 +6,9 @@ using Microsoft.Extensions.Logging;
 
 namespace GarlaRio.ViewModels;
 
-public partial class HomeViewModel : ViewModelBase
+public partial class HomeViewModel(INavigationService navigationService, IPageDialogService pageDialogService, ILogger<ViewModelBase> loggerViewModelBase)
+	: ViewModelBase(navigationService, pageDialogService, loggerViewModelBase, Properties.Resources.AppTitle)
 {
-	public HomeViewModel(INavigationService navigationService, IPageDialogService pageDialogService, ILogger<ViewModelBase> loggerViewModelBase)
-		: base(navigationService, pageDialogService, loggerViewModelBase)
-	{
-		Title = Properties.Resources.AppTitle;
-	}
-
 	[RelayCommand]
 	private Task OpenTransitList() => NavigationService.Navigate2AbsAsync(ViewNames.AppRoot);
 }

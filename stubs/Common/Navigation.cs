@@ -31,14 +31,11 @@ namespace DPI.DPIFac.Mobile.Common.Vmmv.Navigation
   {
     public NavigationParameters() { }
 
-    /// <summary>Parameters from a query such as "A=1&amp;B=x".</summary>
     public NavigationParameters(string query)
     {
       var values = HttpUtility.ParseQueryString(query);
       foreach (var key in values.AllKeys.OfType<string>()) this[key] = values[key]!;
     }
-
-    public string? GetString(string key) => TryGetValue(key, out var value) ? value?.ToString() : null;
   }
 
   public interface INavigationResult
@@ -51,7 +48,7 @@ namespace DPI.DPIFac.Mobile.Common.Vmmv.Navigation
 
   public interface INavigationService
   {
-    /// <summary>Parameters of the last navigation, until the page navigated to takes them.</summary>
+    /// <summary>The last navigation's parameters, for the page it makes.</summary>
     NavigationParameters? TakeParameters();
     Task<INavigationResult> Navigate2AbsAsync(string route, NavigationParameters? parameters = null);
     Task<INavigationResult> Navigate2NewRootAsync(string route, NavigationParameters? parameters = null);
@@ -64,11 +61,10 @@ namespace DPI.DPIFac.Mobile.Common.Vmmv.Navigation
 
     public NavigationParameters? TakeParameters() => Interlocked.Exchange(ref _parameters, null);
 
-    /// <summary>Pushes the page on the current stack.</summary>
     public Task<INavigationResult> Navigate2AbsAsync(string route, NavigationParameters? parameters = null)
       => GoToAsync(route, parameters);
 
-    /// <summary>Puts the page right on the Shell's root page, leaving no way back to the pages left.</summary>
+    /// <summary>Puts the page on the Shell's root page, with no way back to the pages left.</summary>
     public Task<INavigationResult> Navigate2NewRootAsync(string route, NavigationParameters? parameters = null)
       => GoToAsync($"//{Shell.Current.CurrentItem.CurrentItem.CurrentItem.Route}/{route}", parameters);
 

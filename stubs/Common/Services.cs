@@ -44,7 +44,7 @@ public static class ServiceCollectionExtensions
   public static MauiAppBuilder UserAppSentry(this MauiAppBuilder builder, string appName) => builder;
 }
 
-/// <summary>Settings and sign-in token, kept in a JSON file (GARLARIO_SETTINGS, else the user's local data folder).</summary>
+/// <summary>Settings and sign-in token, kept in a JSON file: GARLARIO_SETTINGS, else in the local data folder.</summary>
 public class AppSettings
 {
   public static string FilePath { get; set; } = Environment.GetEnvironmentVariable("GARLARIO_SETTINGS")
@@ -95,11 +95,9 @@ public class SignInService(AppSettings appSettings) : ISignInService
 
   public async Task<bool> TryResignInAsync()
   {
-    if (string.IsNullOrEmpty(appSettings.Token)) return false;
     try
     {
-      await new WebApiClient(appSettings.EndPointUrl!).GetAsync<string>("auth/check");
-      return true;
+      return appSettings.Token != null && await new WebApiClient(appSettings.EndPointUrl!).GetAsync<string>("auth/check") != null;
     }
     catch (HttpRequestException)
     {
@@ -124,7 +122,7 @@ public abstract class ProxyBase(AppSettings appSettings, IMyAppContext appContex
   public string? DossierName => appSettings.DossierName;
   public IMapper Mapper => mapper;
 
-  /// <summary>Address of the article's image on the server, null when it has none; query is appended when given.</summary>
-  public string? ImageUrl(string refArticle, bool hasImage, string query)
-    => hasImage ? $"{EndPointUrl.TrimEnd('/')}/{DossierName}/{appName}/articles/ref={QueryBuilder.UrlEncode(refArticle)}/image{(query.Length > 0 ? "?" + query : "")}" : null;
+  /// <summary>The address of the article's image on the server, null when it has none.</summary>
+  public string? ImageUrl(string refArticle, bool hasImage, string size)
+    => hasImage ? $"{EndPointUrl.TrimEnd('/')}/{DossierName}/{appName}/articles/ref={QueryBuilder.UrlEncode(refArticle)}/image" : null;
 }

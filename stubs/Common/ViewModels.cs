@@ -7,18 +7,17 @@ using Microsoft.Extensions.Logging;
 
 namespace DPI.DPIFac.Mobile.Common.ViewModels;
 
-public partial class ViewModelBase(INavigationService navigationService, IPageDialogService pageDialogService, ILogger<ViewModelBase> logger) : ObservableObject
+public partial class ViewModelBase(INavigationService navigationService, IPageDialogService pageDialogService, ILogger<ViewModelBase> logger,
+  string? title = null) : ObservableObject
 {
-  [ObservableProperty] public partial string? Title { get; set; }
+  [ObservableProperty] public partial string? Title { get; set; } = title;
   [ObservableProperty] public partial string? Message { get; set; }
   [ObservableProperty] public partial bool IsLongRunning { get; set; }
   [ObservableProperty] public partial bool IsRefreshing { get; set; }
 
   public INavigationService NavigationService => navigationService;
-  public IPageDialogService PageDialogService => pageDialogService;
 
-  /// <summary>Receives the parameters of the navigation that led to the page.</summary>
-  public virtual void OnNavigatedTo(NavigationParameters parameters) { }
+  public virtual void OnNavigatedTo(NavigationParameters parameters) => Message = parameters.GetValueOrDefault("Message") as string;
 
   /// <summary>Runs a job with the busy indicator on; a failure shows in Message.</summary>
   protected async Task RunAsync(Func<Task> job)
@@ -60,17 +59,13 @@ public abstract partial class LoginViewModelBase(INavigationService navigationSe
       return;
     }
     await signInService.SignInAsync(UserName.Trim(), Password);
-    logger.LogInformation("{user} signed in", UserName);
     Password = null;
     await NavigateToAppEntryPage();
   });
 }
 
 public class ErrorViewModel(INavigationService navigationService, IPageDialogService pageDialogService, ILogger<ViewModelBase> logger)
-  : ViewModelBase(navigationService, pageDialogService, logger)
-{
-  public override void OnNavigatedTo(NavigationParameters parameters) => Message = parameters.GetString("Message");
-}
+  : ViewModelBase(navigationService, pageDialogService, logger);
 
 public partial class AppSettingsViewModel(INavigationService navigationService, IPageDialogService pageDialogService, AppSettings appSettings, ILogger<ViewModelBase> logger)
   : ViewModelBase(navigationService, pageDialogService, logger)
@@ -82,8 +77,8 @@ public partial class AppSettingsViewModel(INavigationService navigationService, 
 
   public override void OnNavigatedTo(NavigationParameters parameters)
   {
-    Message = parameters.GetString("Message");
-    _nextPage = parameters.GetString("NextPage");
+    base.OnNavigatedTo(parameters);
+    _nextPage = parameters.GetValueOrDefault("NextPage") as string;
   }
 
   [RelayCommand]

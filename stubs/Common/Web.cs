@@ -6,10 +6,10 @@ using CommunityToolkit.Mvvm.DependencyInjection;
 
 namespace DPI.DPIFac.Mobile.Common.Web
 {
-  /// <summary>JSON over HTTP on the server's address, with the kept sign-in token; a refusal raises the server's message.</summary>
+  /// <summary>JSON over HTTP with the kept sign-in token; a refusal raises the server's message.</summary>
   public class WebApiClient(string baseUrl)
   {
-    private static readonly HttpClient Http = new() { Timeout = TimeSpan.FromSeconds(15) };
+    private static readonly HttpClient Http = new();
 
     public Task<T> GetAsync<T>(string path) => SendAsync<T>(HttpMethod.Get, path, null);
 

@@ -1,4 +1,4 @@
-// Stand-in for the shared library (assembly Common): behaviors, converters, styles, texts and the article contracts.
+// Stand-in for the shared library (assembly Common): behaviors, converters, styles, texts, article contracts.
 using System.Globalization;
 using System.Reflection;
 using CommunityToolkit.Mvvm.DependencyInjection;
@@ -52,16 +52,14 @@ namespace DPI.DPIFac.Mobile.Common.Xamlib.Behaviors
     public static readonly BindableProperty HideIfEmptyProperty = BindableProperty.CreateAttached("HideIfEmpty", typeof(bool), typeof(LabelBehavior), false,
       propertyChanged: (bindable, _, _) =>
       {
-        var label = (Label)bindable;
-        label.PropertyChanged += (_, e) => { if (e.PropertyName == Label.TextProperty.PropertyName) Update(label); };
-        Update(label);
+        void Update(object? sender, EventArgs e) => ((Label)bindable).IsVisible = !GetHideIfEmpty(bindable) || !string.IsNullOrEmpty(((Label)bindable).Text);
+        bindable.PropertyChanged += Update;
+        Update(null, EventArgs.Empty);
       });
 
     public static bool GetHideIfEmpty(BindableObject view) => (bool)view.GetValue(HideIfEmptyProperty);
 
     public static void SetHideIfEmpty(BindableObject view, bool value) => view.SetValue(HideIfEmptyProperty, value);
-
-    private static void Update(Label label) => label.IsVisible = !GetHideIfEmpty(label) || !string.IsNullOrEmpty(label.Text);
   }
 }
 
@@ -71,14 +69,14 @@ namespace DPI.DPIFac.Mobile.Common.Xamlib.Converters
   {
     public object? Convert(object? value, Type targetType, object? parameter, CultureInfo culture) => (value as decimal?)?.ToString("0.###", culture);
 
-    public object? ConvertBack(object? value, Type targetType, object? parameter, CultureInfo culture) => decimal.Parse((string)value!, culture);
+    public object? ConvertBack(object? value, Type targetType, object? parameter, CultureInfo culture) => throw new NotSupportedException();
   }
 
   public class NotConverter : IValueConverter
   {
     public object? Convert(object? value, Type targetType, object? parameter, CultureInfo culture) => !(bool)value!;
 
-    public object? ConvertBack(object? value, Type targetType, object? parameter, CultureInfo culture) => !(bool)value!;
+    public object? ConvertBack(object? value, Type targetType, object? parameter, CultureInfo culture) => throw new NotSupportedException();
   }
 }
 
@@ -88,20 +86,15 @@ namespace DPI.DPIFac.Mobile.Common.Xamlib.Theme
   {
     public DpiStyle()
     {
-      Add("WarningLabelStyle", Make<Label>((Label.TextColorProperty, Colors.Red), (Label.HorizontalTextAlignmentProperty, TextAlignment.Center)));
-      Add("SelectableItem", Make<StackLayout>((StackLayout.SpacingProperty, 0d)));
-      Add("FillAndRightLabelStyle", Make<Label>((View.HorizontalOptionsProperty, LayoutOptions.Fill), (Label.HorizontalTextAlignmentProperty, TextAlignment.End)));
-      Add("BigInstructionText", Make<Label>((Label.FontSizeProperty, 18d), (Label.FontAttributesProperty, FontAttributes.Bold)));
-      Add("SmallButton", Make<Button>((Button.FontSizeProperty, 12d)));
-      Add("SearchTextEntryStyle", Make<Entry>((VisualElement.WidthRequestProperty, 220d)));
+      Add("WarningLabelStyle", Make<Label>(Label.TextColorProperty, Colors.Red));
+      Add("SelectableItem", Make<StackLayout>(StackLayout.SpacingProperty, 0d));
+      Add("FillAndRightLabelStyle", Make<Label>(Label.HorizontalTextAlignmentProperty, TextAlignment.End));
+      Add("BigInstructionText", Make<Label>(Label.FontSizeProperty, 18d));
+      Add("SmallButton", Make<Button>(Button.FontSizeProperty, 12d));
+      Add("SearchTextEntryStyle", Make<Entry>(VisualElement.WidthRequestProperty, 220d));
     }
 
-    private static Style Make<T>(params (BindableProperty Property, object Value)[] setters)
-    {
-      var style = new Style(typeof(T));
-      foreach (var (property, value) in setters) style.Setters.Add(new Setter { Property = property, Value = value });
-      return style;
-    }
+    private static Style Make<T>(BindableProperty property, object value) => new(typeof(T)) { Setters = { new Setter { Property = property, Value = value } } };
   }
 }
 
@@ -153,7 +146,7 @@ namespace DPI.DPIFac.Mobile.Common.AppHelpers
       => Join(" - ", refArticle, Prefix("Fourn. ", refArtFou), Prefix("Fabr. ", refArtFab));
 
     public static string? LibelleAndVentilText(string? libelle, string? codeVentil1, string? codeVentil2, string? codeVentil3)
-      => Join(" ", libelle, Prefix("", Join("/", codeVentil1, codeVentil2, codeVentil3), "(", ")"));
+      => Join(" ", libelle, Join("/", codeVentil1, codeVentil2, codeVentil3) is { } codes ? $"({codes})" : null);
 
     /// <summary>Lot and serial numbers that are set, on one line or, with multiLine, one a line.</summary>
     public static string? SerialLotText(string? numLot, string? numSerie, bool multiLine)
@@ -162,8 +155,7 @@ namespace DPI.DPIFac.Mobile.Common.AppHelpers
     public static string LabelData(string? label, string? data)
       => string.IsNullOrEmpty(label) ? data ?? "" : $"{label} : {data}";
 
-    private static string? Prefix(string prefix, string? value, string open = "", string close = "")
-      => string.IsNullOrWhiteSpace(value) ? null : $"{open}{prefix}{value}{close}";
+    private static string? Prefix(string prefix, string? value) => string.IsNullOrWhiteSpace(value) ? null : prefix + value;
 
     private static string? Join(string separator, params string?[] parts)
       => parts.Any(p => !string.IsNullOrWhiteSpace(p)) ? string.Join(separator, parts.Where(p => !string.IsNullOrWhiteSpace(p))) : null;

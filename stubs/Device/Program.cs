@@ -1,11 +1,12 @@
-// Stand-in for the phone: starts the app as Android's MainApplication would, prints the current page after each action,
-// and reads actions: tap TEXT, type PLACEHOLDER=TEXT, enter PLACEHOLDER, select TEXT, refresh, back, quit.
+// Stand-in for the phone: starts the app as Android's MainApplication would, prints the page after each action
+// and reads the next (README).
 using CommunityToolkit.Mvvm.Input;
 using DPI.DPIFac.Mobile.Common.ViewModels;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui.Dispatching;
 
-DispatcherProvider.SetCurrent(new Dispatchers());
+SynchronizationContext.SetSynchronizationContext(new Work());
+DispatcherProvider.SetCurrent(new Work());
 var services = GarlaRio.MauiProgram.CreateMauiApp().Services;
 var app = (Application)services.GetRequiredService<IApplication>();
 ((IApplication)app).CreateWindow(null).Handler = new Host(new MauiContext(services));
@@ -13,7 +14,7 @@ var root = (IPageController)((IShellContentController)Shell.Current.CurrentItem.
 root.SendAppearing();
 for (var line = ""; line != "quit";)
 {
-  Console.WriteLine(await Screen.Settle());
+  Console.Write(await Screen.Settle() + "\n> ");
   line = Console.ReadLine()?.Trim() ?? "quit";
   var (verb, arg) = (line.Split(' ')[0], line.Split(' ', 2).ElementAtOrDefault(1) ?? "");
   var page = Shell.Current.CurrentPage;
@@ -31,7 +32,7 @@ for (var line = ""; line != "quit";)
         list.SelectedItem = list.ItemsSource.Cast<object>().First(i => Screen.Item(list, i).Contains(arg, StringComparison.OrdinalIgnoreCase));
         break;
       case "refresh": views.OfType<RefreshView>().First().IsRefreshing = true; break;
-      case "back": if (Shell.Current.Navigation.NavigationStack.Count > 1) await Shell.Current.GoToAsync(".."); break;
+      case "back": await Shell.Current.GoToAsync(".."); break;
     }
   }
   catch (Exception ex)
@@ -56,8 +57,9 @@ static class Screen
   public static string Text(Element e) => e switch
   {
     Label l => l.Text ?? "",
+    Image { Source: UriImageSource u } => $"[image {u.Uri}]",
     Button b => $"<{b.Text}>",
-    Entry t => $"[{t.Placeholder}: {(t.IsPassword ? new string('*', t.Text?.Length ?? 0) : t.Text)}]",
+    Entry t => $"[{t.Placeholder}: {(t.IsPassword && t.Text?.Length > 0 ? "***" : t.Text)}]",
     CollectionView c => c.ItemsSource?.Cast<object>().Any() == true
       ? string.Join("\n", c.ItemsSource.Cast<object>().Select(i => "- " + Item(c, i)))
       : c.EmptyView as string ?? "",
@@ -70,12 +72,12 @@ static class Screen
   public static async Task<string> Settle()
   {
     string last = "", now;
-    for (int quiet = 0, i = 0; quiet < 4 && i < 200; i++, last = now)
+    for (int quiet = 0, i = 0; quiet < 3 && i < 300; i++, last = now)
     {
       await Task.Delay(100);
       var page = Shell.Current.CurrentPage;
       now = Show(page);
-      var busy = page.BindingContext is ViewModelBase { IsLongRunning: true } || page.BindingContext?.GetType().GetProperties()
+      var busy = Work.Running > 0 || page.BindingContext is ViewModelBase { IsLongRunning: true } || page.BindingContext?.GetType().GetProperties()
         .Any(p => p.GetValue(page.BindingContext) is IAsyncRelayCommand { IsRunning: true }) == true;
       quiet = busy || now != last ? 0 : quiet + 1;
     }
@@ -83,9 +85,16 @@ static class Screen
   }
 }
 
-/// <summary>Runs each dispatched action at once, on the calling thread.</summary>
-class Dispatchers : IDispatcherProvider, IDispatcher
+/// <summary>Runs continuations on the thread pool, counting the async void handlers (such as Appearing) at work,
+/// and dispatched actions at once.</summary>
+class Work : SynchronizationContext, IDispatcherProvider, IDispatcher
 {
+  public static int Running;
+  public override void OperationStarted() => Interlocked.Increment(ref Running);
+  public override void OperationCompleted() => Interlocked.Decrement(ref Running);
+  public override SynchronizationContext CreateCopy() => this;
+  public override void Post(SendOrPostCallback callback, object? state)
+    => ThreadPool.QueueUserWorkItem(_ => { SetSynchronizationContext(this); callback(state); });
   public IDispatcher GetForCurrentThread() => this;
   public bool IsDispatchRequired => false;
   public bool Dispatch(Action action) { action(); return true; }

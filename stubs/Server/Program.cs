@@ -4,8 +4,6 @@ using System.Text.Json.Nodes;
 
 StockServer.Build(args).Run();
 
-public record SignIn(string UserName, string Password);
-
 public static class StockServer
 {
   private static readonly byte[] BlankPng = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAAC0lEQVR4nGNgAAIAAAUAAXpeqz8AAAAASUVORK5CYII=");
@@ -16,40 +14,33 @@ public static class StockServer
     var seed = JsonNode.Parse(File.ReadAllText(app.Configuration["seed"] ?? Path.Combine(AppContext.BaseDirectory, "seed.json")))!;
     JsonArray transit = seed["transit"]!.AsArray(), stock = seed["stock"]!.AsArray();
     var tokens = new HashSet<string>();
-    static bool Same(JsonNode? a, JsonNode? b) => string.Equals((string?)a ?? "", (string?)b ?? "", StringComparison.OrdinalIgnoreCase);
+    // Codes are kept and matched upper-cased, as the app sends them.
+    static bool Same(JsonNode? a, JsonNode? b) => ((string?)a ?? "") == ((string?)b ?? "");
     static bool Fields(JsonNode a, JsonNode b, params string[] names) => names.All(n => Same(a[n], b[n]));
 
-    // Runs a stock call for a signed-in caller of the seeded dossier, one at a time.
-    IResult Stock(HttpContext http, string dossier, Func<IResult> job)
+    // Runs a call for a signed-in caller, one at a time.
+    IResult Stock(HttpContext http, Func<IResult> job)
     {
       lock (seed)
-      {
-        if (!tokens.Contains(http.Request.Headers.Authorization.ToString().Replace("Bearer ", "")))
-          return Results.Text("Session expirée : reconnectez-vous.", statusCode: 401);
-        return Same(dossier, seed["dossier"]) ? job() : Results.Text($"Dossier {dossier} inconnu.", statusCode: 404);
-      }
+        return tokens.Contains(http.Request.Headers.Authorization.ToString().Replace("Bearer ", "")) ? job() : Results.Text("Session expirée.", statusCode: 401);
     }
 
     app.MapGet("/ping", () => Results.Json("ok"));
-    app.MapPost("/auth/token", (SignIn s) =>
+    app.MapPost("/auth/token", (JsonObject s) =>
     {
+      var token = Guid.NewGuid().ToString("N");
       lock (seed)
-      {
-        if (!seed["users"]!.AsArray().Any(u => Same(u!["userName"], s.UserName) && (string?)u["password"] == s.Password))
-          return Results.Text("Utilisateur ou mot de passe incorrect.", statusCode: 401);
-        var token = Guid.NewGuid().ToString("N");
-        tokens.Add(token);
-        return Results.Json(token);
-      }
+        return seed["users"]!.AsArray().Any(u => Fields(u!, s, "userName", "password")) && tokens.Add(token)
+          ? Results.Json(token) : Results.Text("Utilisateur ou mot de passe incorrect.", statusCode: 401);
     });
-    app.MapGet("/auth/check", (HttpContext http) => Stock(http, (string)seed["dossier"]!, () => Results.Json("ok")));
-    app.MapGet("/{dossier}/instock/stocks/transit/articles", (HttpContext http, string dossier) => Stock(http, dossier, () => Results.Json(transit)));
-    app.MapGet("/{dossier}/instock/articles/ref={refArticle}/casiers/date-situ=0", (HttpContext http, string dossier, string refArticle)
-      => Stock(http, dossier, () => Results.Json(stock.Where(s => Same(s!["refArticle"], refArticle)))));
+    app.MapGet("/auth/check", (HttpContext http) => Stock(http, () => Results.Json("ok")));
+    app.MapGet("/{dossier}/instock/stocks/transit/articles", (HttpContext http) => Stock(http, () => Results.Json(transit)));
+    app.MapGet("/{dossier}/instock/articles/ref={refArticle}/casiers/date-situ=0", (HttpContext http, string refArticle)
+      => Stock(http, () => Results.Json(stock.Where(s => Same(s!["refArticle"], refArticle)))));
     app.MapGet("/{dossier}/instock/articles/ref={refArticle}/image", (string refArticle)
       => transit.Any(t => Same(t!["refArticle"], refArticle) && (bool?)t["hasImage"] == true) ? Results.Bytes(BlankPng, "image/png") : Results.NotFound());
     // A move: the quantity leaves the transit line (gone at zero) for the bin's stock of the article.
-    app.MapPatch("/{dossier}/instock/msts", (HttpContext http, string dossier, JsonObject m) => Stock(http, dossier, () =>
+    app.MapPatch("/{dossier}/instock/msts", (HttpContext http, JsonObject m) => Stock(http, () =>
     {
       var qu = (decimal)m["qu"]!;
       var line = transit.FirstOrDefault(t => Fields(t!, m, "refArticle", "codeVentil1", "codeVentil2", "codeVentil3", "numLot", "numSerie"));
