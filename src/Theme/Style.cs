@@ -1,6 +1,5 @@
 namespace GarlaRio.Theme;
 
-/// <summary>Colours of this app, merged after the common dictionaries.</summary>
 public class Style : ResourceDictionary
 {
   public Style()

@@ -1,12 +1,3 @@
-using CommunityToolkit.Mvvm.ComponentModel;
-using CommunityToolkit.Mvvm.Input;
-using DPI.DPIFac.Mobile.Common.Services.Dialogs;
-using DPI.DPIFac.Mobile.Common.ViewModels;
-using DPI.DPIFac.Mobile.Common.Vmmv;
-using DPI.DPIFac.Mobile.Common.Vmmv.Navigation;
-using GarlaRio.Models;
-using Microsoft.Extensions.Logging;
-
 namespace GarlaRio.ViewModels;
 
 public partial class ArticlesTransitListViewModel(INavigationService navigationService, IPageDialogService pageDialogService,

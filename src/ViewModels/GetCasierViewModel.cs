@@ -1,12 +1,4 @@
-using CommunityToolkit.Mvvm.ComponentModel;
-using CommunityToolkit.Mvvm.Input;
 using DPI.DPIFac.Mobile.Common;
-using DPI.DPIFac.Mobile.Common.Services.Dialogs;
-using DPI.DPIFac.Mobile.Common.ViewModels;
-using DPI.DPIFac.Mobile.Common.Vmmv;
-using DPI.DPIFac.Mobile.Common.Vmmv.Navigation;
-using GarlaRio.Models;
-using Microsoft.Extensions.Logging;
 
 namespace GarlaRio.ViewModels;
 

@@ -1,9 +1,3 @@
-using CommunityToolkit.Mvvm.Input;
-using DPI.DPIFac.Mobile.Common.Services.Dialogs;
-using DPI.DPIFac.Mobile.Common.ViewModels;
-using DPI.DPIFac.Mobile.Common.Vmmv.Navigation;
-using Microsoft.Extensions.Logging;
-
 namespace GarlaRio.ViewModels;
 
 public partial class HomeViewModel(INavigationService navigationService, IPageDialogService pageDialogService, ILogger<ViewModelBase> loggerViewModelBase)

@@ -1,6 +1,3 @@
-using DPI.DPIFac.Mobile.Common.Vmmv.Attributes;
-using GarlaRio.ViewModels;
-
 namespace GarlaRio.Views;
 
 [ViewModel(typeof(GetCasierViewModel))]

@@ -87,6 +87,6 @@ public partial class AppSettingsViewModel(INavigationService navigationService, 
     appSettings.EndPointUrl = EndPointUrl?.Trim();
     appSettings.DossierName = DossierName?.Trim();
     appSettings.Save();
-    await (_nextPage == null ? NavigationService.GoBackAsync() : NavigationService.Navigate2NewRootAsync(_nextPage));
+    await NavigationService.Navigate2NewRootAsync(_nextPage!);
   });
 }

@@ -92,6 +92,12 @@ namespace DPI.DPIFac.Mobile.Common.Xamlib.Theme
       Add("BigInstructionText", Make<Label>(Label.FontSizeProperty, 18d));
       Add("SmallButton", Make<Button>(Button.FontSizeProperty, 12d));
       Add("SearchTextEntryStyle", Make<Entry>(VisualElement.WidthRequestProperty, 220d));
+      Add("ViewContentPadding", new Thickness(10));
+      Add("ViewContentPaddingV", new Thickness(0, 10));
+      Add("ViewContentPaddingH", new Thickness(10, 0));
+      Add("ListItemPadding2", new Thickness(10, 5));
+      Add("QuFormatter", new QuFormatter());
+      Add("NotConverter", new NotConverter());
     }
 
     private static Style Make<T>(BindableProperty property, object value) => new(typeof(T)) { Setters = { new Setter { Property = property, Value = value } } };
@@ -100,18 +106,8 @@ namespace DPI.DPIFac.Mobile.Common.Xamlib.Theme
 
 namespace DPI.DPIFac.Mobile.Common
 {
-  public class CommonApp : ResourceDictionary
-  {
-    public CommonApp()
-    {
-      Add("ViewContentPadding", new Thickness(10));
-      Add("ViewContentPaddingV", new Thickness(0, 10));
-      Add("ViewContentPaddingH", new Thickness(10, 0));
-      Add("ListItemPadding2", new Thickness(10, 5));
-      Add("QuFormatter", new QuFormatter());
-      Add("NotConverter", new NotConverter());
-    }
-  }
+  /// <summary>The app-wide resources; DpiStyle holds them all here.</summary>
+  public class CommonApp : ResourceDictionary { }
 }
 
 namespace DPI.DPIFac.Mobile.Common.Properties
@@ -158,6 +154,6 @@ namespace DPI.DPIFac.Mobile.Common.AppHelpers
     private static string? Prefix(string prefix, string? value) => string.IsNullOrWhiteSpace(value) ? null : prefix + value;
 
     private static string? Join(string separator, params string?[] parts)
-      => parts.Any(p => !string.IsNullOrWhiteSpace(p)) ? string.Join(separator, parts.Where(p => !string.IsNullOrWhiteSpace(p))) : null;
+      => string.Join(separator, parts.Where(p => !string.IsNullOrWhiteSpace(p))) is { Length: > 0 } text ? text : null;
   }
 }

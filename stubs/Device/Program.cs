@@ -92,7 +92,6 @@ class Work : SynchronizationContext, IDispatcherProvider, IDispatcher
   public static int Running;
   public override void OperationStarted() => Interlocked.Increment(ref Running);
   public override void OperationCompleted() => Interlocked.Decrement(ref Running);
-  public override SynchronizationContext CreateCopy() => this;
   public override void Post(SendOrPostCallback callback, object? state)
     => ThreadPool.QueueUserWorkItem(_ => { SetSynchronizationContext(this); callback(state); });
   public IDispatcher GetForCurrentThread() => this;
