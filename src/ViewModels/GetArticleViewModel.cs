@@ -69,5 +69,4 @@ public partial class GetArticleViewModel(INavigationService navigationService, I
 		SelectedArtCasier = null;
 		await NavigationService.GoBackAsync();
 	}
-
 }

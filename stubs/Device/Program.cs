@@ -5,8 +5,9 @@ using DPI.DPIFac.Mobile.Common.ViewModels;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui.Dispatching;
 
-SynchronizationContext.SetSynchronizationContext(new Work());
-DispatcherProvider.SetCurrent(new Work());
+var work = new Work();
+SynchronizationContext.SetSynchronizationContext(work);
+DispatcherProvider.SetCurrent(work);
 var services = GarlaRio.MauiProgram.CreateMauiApp().Services;
 var app = (Application)services.GetRequiredService<IApplication>();
 ((IApplication)app).CreateWindow(null).Handler = new Host(new MauiContext(services));
@@ -51,8 +52,11 @@ static class Screen
   {
     var view = (View)list.ItemTemplate.CreateContent();
     view.BindingContext = item;
-    return string.Join(" | ", Views(view).Select(Text).Where(t => t.Length > 0));
+    return string.Join(" | ", Texts(view));
   }
+
+  /// <summary>The non-empty texts of an element and the visible ones under it.</summary>
+  private static IEnumerable<string> Texts(Element e) => Views(e).Select(Text).Where(t => t.Length > 0);
 
   public static string Text(Element e) => e switch
   {
@@ -66,7 +70,7 @@ static class Screen
     _ => "",
   };
 
-  public static string Show(Page page) => $"== {page.Title} ==\n" + string.Join("\n", Views(page).Select(Text).Where(t => t.Length > 0));
+  public static string Show(Page page) => $"== {page.Title} ==\n" + string.Join("\n", Texts(page));
 
   /// <summary>The current page once nothing runs and it has not changed for a while.</summary>
   public static async Task<string> Settle()
