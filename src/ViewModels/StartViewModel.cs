@@ -45,9 +45,8 @@ public class StartViewModel : ViewModelBase, IPageLifecycleAware
 		switch (status.Status)
 		{
 			case ServerAccessStatus.NotAvailable:
-				// The message is put into a query-style string as it stands, so an ampersand or
-				// equals sign inside it would split the parameter.
-				var p = new NavigationParameters($"Message={status.Message}");
+				// The message is escaped, so an ampersand or equals sign inside it stays in the parameter.
+				var p = new NavigationParameters($"Message={Uri.EscapeDataString(status.Message ?? "")}");
 				await NavigationService.Navigate2AbsAsync(ViewNames.Error, p);
 				break;
 
@@ -55,7 +54,7 @@ public class StartViewModel : ViewModelBase, IPageLifecycleAware
 			// Any status not handled here is treated like an unknown URL: settings open with the
 			// server message and then go on to login.
 			default:
-				p = new NavigationParameters($"NextPage={ViewNames.Login}&Message={status.Message}");
+				p = new NavigationParameters($"NextPage={ViewNames.Login}&Message={Uri.EscapeDataString(status.Message ?? "")}");
 				await NavigationService.Navigate2AbsAsync(ViewNames.AppSettings, p);
 				break;
 

@@ -14,8 +14,8 @@ public class StartTests
   [Fact]
   public void AServerThatDoesNotAnswerShowsTheErrorPage()
   {
-    using var phone = new Phone(Phone.Settings("http://127.0.0.1:1"));
-    Assert.Contains("== Erreur ==\nLe serveur http://127.0.0.1:", phone.Screen);
+    using var phone = new Phone(Phone.Settings("http://127.0.0.1:1/R&D"));
+    Assert.Contains("== Erreur ==\nLe serveur http://127.0.0.1:1/R&D ne répond pas", phone.Screen);
   }
 
   [Fact]
